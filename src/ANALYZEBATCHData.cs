@@ -83,6 +83,7 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+                throw;
             }
             return retSet;
         }
@@ -103,6 +104,7 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ABPOS + ex.StackTrace, ex);
+                EventDispatcher.Instance.RaiseStatus("查询失败", StatusEventType.Ready);
             }
             return retSet;
 

@@ -150,7 +150,7 @@ namespace WPFExcelReport
             exAgent.Company = strCompany;           
             exAgent.strExcelFile = strExcelFile;
 
-            string datecode = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            string datecode = DateTime.Now.ToString("yyyyMMdd");
 
 
             strRealPath = "Warehouse\\"+"完缸分析表"+datecode+".xls";

@@ -66,7 +66,7 @@ namespace WPFExcelReport.Tests
         // The saved report, with the template's title and header rows checked.
         private static ISheet ReadReport()
         {
-            string datecode = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            string datecode = DateTime.Now.ToString("yyyyMMdd");
             using (FileStream stream = File.OpenRead(Path.Combine("Warehouse", "完缸分析表" + datecode + ".xls")))
             {
                 ISheet sheet = new HSSFWorkbook(stream).GetSheet("ANALYZEBATCH");
