@@ -50,16 +50,13 @@ namespace WPFExcelReport
         {
 
         }
-        public DataSet GetRawData(DataRow dwABPOS)
+        public DataSet GetRawData(DataRow dwUI)
         {
             DataSet retSet = new DataSet();
-            DataSet restest2 = new DataSet();
-            DataSet restest3 = new DataSet();
-            DataSet restest4 = new DataSet();
-            DataTable Table = null;
-            string FROMDATE = dwABPOS["FROMDATE"].ToString().Trim().Replace("'", "''");
-            string ENDDATE = dwABPOS["ENDDATE"].ToString().Trim().Replace("'", "''");
-            string LOT = dwABPOS["LOT"].ToString().Trim().Replace("'", "''");
+            DataSet rawSet = new DataSet();
+            string FROMDATE = dwUI["FROMDATE"].ToString().Trim().Replace("'", "''");
+            string ENDDATE = dwUI["ENDDATE"].ToString().Trim().Replace("'", "''");
+            string LOT = dwUI["LOT"].ToString().Trim().Replace("'", "''");
             try
             {
                 OracleCommand orlReadCommand = OracleDB.CreateCommand();
@@ -68,12 +65,11 @@ namespace WPFExcelReport
                ( " SELECT trim(A.WBBDPART) AS FDPART,TRIM(A.WBBART)||'-'||TRIM(A.WBBFARBE)||'-'||A.WBBVAR AS FARTICLE,  MAX(B.WBEWBUCHDAT) AS FDAT,SUM(ROUND(B.WBEWMTR*0.001/0.9144,1)) AS FQTY,  Y.GDAT,Y.GQTY  FROM WBBST A,WBBEW B,  (SELECT trim(A.WBBDPART) AS GDPART,TRIM(A.WBBART)||'-'||TRIM(A.WBBFARBE)||'-'||A.WBBVAR AS GARTICLE,  MAX(B.WBEWBUCHDAT) AS GDAT,SUM(B.WBEWMTR*0.001) AS GQTY  FROM WBBST A,WBBEW B WHERE A.WBBMANDANT = B.WBEWMANDANT AND A.WBBRWKRS = B.WBEWRWKRS  AND A.WBBRWLFD = B.WBEWRWLFD AND A.WBBPOS = B.WBEWPOS AND A.WBBMANDANT = '00' AND B.WBEWLO = 'HL'  AND A.WBBWAKZ = 'R' AND A.WBBDPART like '" + LOT + "%'   AND ((B.WBEWBS = '13' AND B.WBEWFC = 'WB15    ')  OR B.WBEWBS IN ('01','10','11'))  AND NOT EXISTS (SELECT '1' FROM BABST A1  WHERE A1.BMMANDANT = A.WBBMANDANT   AND A1.BMLEER = ' ' AND TRIM(A1.BMBEM) = TRIM(A.WBBDPART))  AND NOT EXISTS (SELECT '1' FROM WBBST A2 WHERE A2.WBBMANDANT = A.WBBMANDANT  AND  TRIM(A2.WBBDPART) = TRIM(A.WBBDPART) AND A2.WBBWAKZ = 'R' AND A2.WBBVERSANDKZ = 'N')  GROUP BY A.WBBDPART,TRIM(A.WBBART)||'-'||TRIM(A.WBBFARBE)||'-'||A.WBBVAR ) Y  WHERE A.WBBMANDANT = B.WBEWMANDANT AND A.WBBRWKRS = B.WBEWRWKRS  AND A.WBBRWLFD = B.WBEWRWLFD AND A.WBBPOS = B.WBEWPOS AND A.WBBMANDANT = '00' AND B.WBEWLO = 'HL'  AND A.WBBWAKZ = 'F' AND A.WBBDPART like '" + LOT + "%'  AND TRIM(A.WBBDPART) = Y.GDPART(+)  AND TRIM(A.WBBART)||'-'||TRIM(A.WBBFARBE)||'-'||A.WBBVAR = Y.GARTICLE(+)  AND ((B.WBEWBS = '13' AND B.WBEWFC = 'WB16    ')     OR (B.WBEWBS IN ('01','10','11') AND B.WBEWLB <>'TH'))  AND NOT EXISTS (SELECT '1' FROM BABST A1 WHERE A1.BMMANDANT = A.WBBMANDANT   AND A1.BMLEER = ' ' AND TRIM(A1.BMBEM) = TRIM(A.WBBDPART)) AND NOT EXISTS (SELECT '1' FROM WBBST A2  WHERE A2.WBBMANDANT = A.WBBMANDANT AND  TRIM(A2.WBBDPART) = TRIM(A.WBBDPART) AND A2.WBBWAKZ = 'R'  AND A2.WBBVERSANDKZ = 'N' )  GROUP BY A.WBBDPART,TRIM(A.WBBART)||'-'||TRIM(A.WBBFARBE)||'-'||A.WBBVAR,Y.GDAT,Y.GQTY  HAVING MAX(B.WBEWBUCHDAT) >='" + FROMDATE + "' AND  MAX(B.WBEWBUCHDAT) <= '" + ENDDATE + "' ");
 
 
-                restest2 = Connect2Proxy(orlReadCommand);
-                if (restest2.Tables.Count > 0)
+                rawSet = Connect2Proxy(orlReadCommand);
+                if (rawSet.Tables.Count > 0)
                 {
-                    Table = restest2.Tables[0];
-                    Table.TableName = "ANALYZEBATCH";
-                    retSet.Merge(restest2);
+                    rawSet.Tables[0].TableName = "ANALYZEBATCH";
+                    retSet.Merge(rawSet);
                 }
 
 
@@ -90,7 +86,6 @@ namespace WPFExcelReport
 
         public DataSet BuildGBBEW(DataRow dwUI)
         {
-            string Result = "查询完成";
             DataSet retSet = new DataSet();
             DataSet rawSet = new DataSet();
             try
