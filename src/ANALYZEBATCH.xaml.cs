@@ -121,7 +121,7 @@ namespace WPFExcelReport
                 this.setUI.AcceptChanges();
                 this.dwUI["FROMDATE"] = frominspectiondate;
                 this.dwUI["ENDDATE"] = endinspectiondate;
-                this.dwUI["LOT"] = LOT.Text.ToString().Trim();
+                this.dwUI["LOT"] = LOT.Text.Trim();
                 using (LongOperation lo = new LongOperation(this, "读取符合条件的记录"))
                 {
                     setResult = m_Data.BuildGBBEW(dwUI);
@@ -190,8 +190,7 @@ namespace WPFExcelReport
         {
             try
             {
-                string str = "JustExcel";
-                this.GenerateReport(str);
+                this.GenerateReport("JustExcel");
             }
             catch (Exception ex)
             {
