@@ -137,7 +137,6 @@ namespace WPFExcelReport
 
         public override void WriteExcelReport(string fileType)
         {
-            string strExcelFilePath="";
             string strRealPath="";
             string strSheetName = "ANALYZEBATCH";
            
